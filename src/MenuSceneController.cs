@@ -200,7 +200,7 @@ public class MenuSceneController : MonoBehaviour
         MainContent.ChangeSetState(false);
 
         //Enable store content
-        SettingContent.ChangeSetState(true);
+        StoreContent.ChangeSetState(true);
         //Assign animation and close
         MainContent.OpenCloseObjectAnimation();
         StoreContent.OpenCloseObjectAnimation();

@@ -1,0 +1,15 @@
+// Stand-in for PlayerPrefsX: booleans kept as PlayerPrefs ints.
+using UnityEngine;
+
+public class PlayerPrefsX
+{
+    public static bool GetBool(string name, bool defaultValue)
+    {
+        return PlayerPrefs.GetInt(name, defaultValue ? 1 : 0) == 1;
+    }
+
+    public static void SetBool(string name, bool value)
+    {
+        PlayerPrefs.SetInt(name, value ? 1 : 0);
+    }
+}
