@@ -93,9 +93,9 @@ public static class Program
             { "settings", menu.SettingButtonOnClick },
             { "store", menu.StoreButtonOnClick },
             { "back", menu.BackButtonOnClick },
-            { "buy", menu.BuyButtonOnClick },
-            { "upgrade", menu.UpgradeButtonOnClick },
-            { "play", menu.PlayButtonOnClick },
+            { "buy", Press(menu.buyButton, menu.BuyButtonOnClick) },
+            { "upgrade", Press(menu.storeItemController.upgradeButton.gameObject, menu.UpgradeButtonOnClick) },
+            { "play", Press(menu.playButton, menu.PlayButtonOnClick) },
             { "reward", menu.RewardButtonOnClick },
             { "interstitial", ads.ShowInterstitialAd },
             { "banner", ads.ShowBannerAd },
@@ -122,6 +122,16 @@ public static class Program
             Input.keysUp.Clear();
             PrintScreen(menu);
         }
+    }
+
+    // A button whose object is hidden can't be pressed
+    static Action Press(GameObject button, Action onClick)
+    {
+        return () =>
+        {
+            if (button.activeSelf) onClick();
+            else Console.WriteLine(button.name + " is not shown");
+        };
     }
 
     static void PrintScreen(MenuSceneController menu)
