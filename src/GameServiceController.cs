@@ -8,7 +8,7 @@ public class GameServiceController : MonoBehaviour
     private static GameServiceController _instance;
 
     /// <summary>
-    /// Before Start runs the search may return null, as with AdsNetworkManager.Instance.
+    /// Searches the scene until Start sets the instance, and returns null in a scene without one.
     /// </summary>
     public static GameServiceController Instance
     {
