@@ -53,11 +53,6 @@ namespace UnityEngine
         public GameObject gameObject;
 
         public Transform transform { get { return gameObject.transform; } }
-
-        public T GetComponent<T>()
-        {
-            return gameObject.GetComponent<T>();
-        }
     }
 
     public class MonoBehaviour : Component
