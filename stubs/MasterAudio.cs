@@ -18,9 +18,9 @@ namespace DarkTonic.MasterAudio
             muted = false;
         }
 
-        public static void PlaySound(string sType)
+        public static void PlaySound(string soundName)
         {
-            Debug.Log("Sound " + sType + (muted ? " (muted)" : ""));
+            Debug.Log("Sound " + soundName + (muted ? " (muted)" : ""));
         }
     }
 }
