@@ -10,8 +10,8 @@ using UnityEngine.UI;
 
 public static class Program
 {
-    // The ship prefabs: name, price, sensitivity, handling, energy, ability
-    static readonly (string, int, float, float, float, string)[] ships =
+    // The ship prefabs
+    static readonly (string name, int price, float sensitivity, float handling, float energy, string ability)[] ships =
     {
         ("Sparrow", 250, 0.4f, 0.5f, 0.3f, "Steady aim: bullets spread less"),
         ("Falcon", 500, 0.5f, 0.6f, 0.4f, "Quick turn: rolls out of a hit"),
@@ -57,7 +57,7 @@ public static class Program
         menu.buyButton = new GameObject("BuyButton");
         menu.spaceShipList = ships.Select((ship, i) =>
         {
-            SpaceshipController prefab = Add<SpaceshipController>(ship.Item1);
+            SpaceshipController prefab = Add<SpaceshipController>(ship.name);
             prefab.id = i;
             (prefab.shipName, prefab.price, prefab.sensitivity, prefab.handling, prefab.energy, prefab.bonusLabel) = ship;
             return prefab;
